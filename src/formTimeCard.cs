@@ -194,6 +194,7 @@ namespace TimeCard
 
                         vCompanyInfo.ReplaceRange(pm.GetEntities<CompanyInfo>(QueryStrategy.CacheOnly));
                         vWkst.ReplaceRange(pm.GetEntities<CompanyAddress>(QueryStrategy.CacheOnly));
+                        vAddress.ReplaceRange(pm.GetEntities<Addresses>(QueryStrategy.CacheOnly));
                         vDBUpgrade.ReplaceRange(pm.GetEntities<DB_Upgrade>(QueryStrategy.CacheOnly));
                         vSecRights.ReplaceRange(pm.GetEntities<SecurityRights>(QueryStrategy.CacheOnly));
                         vEmployee.ReplaceRange(pm.GetEntities<Employee>(QueryStrategy.CacheOnly));
@@ -292,6 +293,9 @@ namespace TimeCard
                 }
             }
 
+            if (vAddress?.Count > 0)
+                vAddressId = cAddress.FindAddress(mPersMgr, vAddress[0].Address1, vAddress[0].Address2, vAddress[0].City, vAddress[0].State, vAddress[0].Zip, vAddress[0].Country)?.AddressId ?? 0;
+
             // VALIDATION: Workstation
             if (vWkst?.Count > 0)
             {
@@ -337,7 +341,7 @@ namespace TimeCard
                             current_wkst[0].SetAdded();
                         }
                         
-                        vWkst[0].AddressId = vAddressId;
+                        current_wkst[0].AddressId = vAddressId;
                         SaveResult sr = mPersMgr.SaveChanges(current_wkst);
                     }
                     catch (Exception ex)
