@@ -52,22 +52,15 @@ namespace TimeCard.Helper_Classes
         }
 
         /// <summary>
-        /// The string returned, and therefore what the validity checks judge, comes from
-        /// UpdateSchemaLocally. An exception from the first server call propagates to the caller's
-        /// catch. An exception from the second server call is swallowed.
+        /// Runs the script once on the server. The string returned, and therefore what the validity
+        /// checks judge, is the server's result. An exception from the server call propagates to the
+        /// caller's catch.
         /// </summary>
         private static string RpcCall(PersistenceManager mPersMgr, string script)
         {
             string str;
             str = (string) mPersMgr.InvokeServerMethod(new ServerRpcPersistenceDelegate(DB_Upgrade.UpdateSchema), new object[] { script });
-            try
-            {
-                mPersMgr.InvokeServerMethod(new ServerRpcPersistenceDelegate(DB_Upgrade.UpdateSchema), new object[] { script });
-            }
-            catch
-            {
-            }
-            return DB_Upgrade.UpdateSchemaLocally(script);
+            return str;
         }
 
         /// <summary>
@@ -90,14 +83,17 @@ namespace TimeCard.Helper_Classes
             // script name was appended.
             str = "The following change scripts were run on this database:";
             str2 = str;
-            // For the first few scripts, the setting is cleared whenever RpcCall returns without
-            // throwing. The result string is not checked.
+            // A setting is cleared only when isValidResponse accepts the result. A rejected result
+            // leaves the setting pending for the next startup, but the name is still logged.
             if (Settings.ChangeScripts.Default.db2018_02_27_TaxCategory != "")
             {
                 try
                 {
                     string str3 = RpcCall(mPersMgr, Settings.ChangeScripts.Default.db2018_02_27_TaxCategory);
-                    Settings.ChangeScripts.Default.db2018_02_27_TaxCategory = "";
+                    if (isValidResponse(str3))
+                    {
+                        Settings.ChangeScripts.Default.db2018_02_27_TaxCategory = "";
+                    }
                     str2 = str2 + Environment.NewLine + "db2018_02_27_TaxCategory";
                 }
                 catch (Exception ex)
@@ -112,7 +108,10 @@ namespace TimeCard.Helper_Classes
                 try
                 {
                     string str4 = RpcCall(mPersMgr, Settings.ChangeScripts.Default.db2018_02_27_TaxDepartment);
-                    Settings.ChangeScripts.Default.db2018_02_27_TaxDepartment = "";
+                    if (isValidResponse(str4))
+                    {
+                        Settings.ChangeScripts.Default.db2018_02_27_TaxDepartment = "";
+                    }
                     str2 = str2 + Environment.NewLine + "db2018_02_27_TaxDepartment";
                 }
                 catch (Exception ex)
@@ -125,7 +124,10 @@ namespace TimeCard.Helper_Classes
                 try
                 {
                     string str5 = RpcCall(mPersMgr, Settings.ChangeScripts.Default.db2018_02_27_TaxGroupItems);
-                    Settings.ChangeScripts.Default.db2018_02_27_TaxGroupItems = "";
+                    if (isValidResponse(str5))
+                    {
+                        Settings.ChangeScripts.Default.db2018_02_27_TaxGroupItems = "";
+                    }
                     str2 = str2 + Environment.NewLine + "db2018_02_27_TaxGroupItems";
                 }
                 catch (Exception ex)
@@ -138,7 +140,10 @@ namespace TimeCard.Helper_Classes
                 try
                 {
                     string str6 = RpcCall(mPersMgr, Settings.ChangeScripts.Default.db2018_03_30_ReceiptHeader);
-                    Settings.ChangeScripts.Default.db2018_03_30_ReceiptHeader = "";
+                    if (isValidResponse(str6))
+                    {
+                        Settings.ChangeScripts.Default.db2018_03_30_ReceiptHeader = "";
+                    }
                     str2 = str2 + Environment.NewLine + "db2018_03_30_ReceiptHeader";
                 }
                 catch (Exception ex)
@@ -172,9 +177,6 @@ namespace TimeCard.Helper_Classes
                 try
                 {
                     string str8 = RpcCall(mPersMgr, Settings.ChangeScripts.Default.db2018_05_14_CompanyInfo);
-                    // From here on, a setting is cleared only when isValidResponse accepts the
-                    // result. A rejected result leaves the setting pending for the next startup,
-                    // but the name is still logged.
                     if (isValidResponse(str8))
                     {
                         Settings.ChangeScripts.Default.db2018_05_14_CompanyInfo = "";

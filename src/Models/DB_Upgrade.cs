@@ -1,6 +1,5 @@
 using System;
 using System.Data;
-using AppHelper;
 using IdeaBlade.Persistence;
 using IdeaBlade.Util;
 using Npgsql;
@@ -18,13 +17,6 @@ namespace Models
         public static object UpdateSchema(PersistenceManager pPersMgr, object[] pArgs)
         {
             return RunScript(IdeaBladeConfig.Instance.RdbKeys[0].Connection, (string)pArgs[0]);
-        }
-
-        /// <summary>Runs the change script from the program's own process, on the data source in the
-        /// program's config. Returns "Success" or the database's message.</summary>
-        public static string UpdateSchemaLocally(string pScript)
-        {
-            return RunScript(ChangeSettings.ViewKey(), pScript);
         }
 
         static string RunScript(string pConnection, string pScript)

@@ -59,10 +59,12 @@ namespace TimeCard.Tests
         [Fact]
         public void ChangeScripts_RunAtStartup_AcceptedClearedRejectedPending()
         {
-            const string accepted = "CREATE TABLE IF NOT EXISTS \"ScriptProbe\" (\"Id\" integer)";
+            const string accepted = "CREATE TABLE \"ScriptProbe\" (\"Id\" integer)";
             const string rejected = "ALTER TABLE \"NoSuchTable\" ADD \"Id\" integer";
+            TestDb.Scalar("DROP TABLE IF EXISTS \"ScriptProbe\"");
             File.Delete(cDebug.LogFile);
             ChangeScripts.Default.db2018_05_14_CompanyInfo = accepted;
+            ChangeScripts.Default.db2018_07_16_viewInventory_1 = "INSERT INTO \"ScriptProbe\" VALUES (1)";
             ChangeScripts.Default.db2018_05_31_Inventory = rejected;
             ChangeScripts.Default.db2018_02_27_TaxCategory = rejected;
             try
@@ -71,11 +73,11 @@ namespace TimeCard.Tests
                     h.Call("ValidateDataServerInfo");
                 ChangeScripts.Default.Reload();
 
-                Assert.Equal("\"ScriptProbe\"", TestDb.Scalar("SELECT to_regclass('\"ScriptProbe\"')::text"));
+                // Each script runs once, and the server's result decides.
+                Assert.Equal(1L, TestDb.Scalar("SELECT count(*) FROM \"ScriptProbe\""));
                 Assert.Equal("", ChangeScripts.Default.db2018_05_14_CompanyInfo);
                 Assert.Equal(rejected, ChangeScripts.Default.db2018_05_31_Inventory);
-                // The first four blocks clear their setting whatever the script's result.
-                Assert.Equal("", ChangeScripts.Default.db2018_02_27_TaxCategory);
+                Assert.Equal(rejected, ChangeScripts.Default.db2018_02_27_TaxCategory);
                 string log = File.ReadAllText(cDebug.LogFile);
                 Assert.Contains("The following change scripts were run on this database:", log);
                 Assert.Contains("db2018_05_14_CompanyInfo", log);
