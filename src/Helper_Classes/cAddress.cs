@@ -112,6 +112,31 @@ namespace TimeCard.Helper_Classes
             query.AddClause(AddressesDataRow.CompanyCodeEntityColumn, EntityQueryOp.EQ, cCompany.CompanyCode);
             query.AddClause(AddressesDataRow.CompanyCodeEntityColumn, EntityQueryOp.EQ, (object[]) null);
             query.AddOperator(EntityBooleanOp.Or);
+            // Each checked criterion must hold too, matched as its type label says.
+            if (pFilter.Address1_Check)
+            {
+                query.AddClause(AddressesDataRow.Address1EntityColumn, cFilterType.getOpType(pFilter.Address1_Type), pFilter.Address1);
+            }
+            if (pFilter.Address2_Check)
+            {
+                query.AddClause(AddressesDataRow.Address2EntityColumn, cFilterType.getOpType(pFilter.Address2_Type), pFilter.Address2);
+            }
+            if (pFilter.City_Check)
+            {
+                query.AddClause(AddressesDataRow.CityEntityColumn, cFilterType.getOpType(pFilter.City_Type), pFilter.City);
+            }
+            if (pFilter.State_Check)
+            {
+                query.AddClause(AddressesDataRow.StateEntityColumn, cFilterType.getOpType(pFilter.State_Type), pFilter.State);
+            }
+            if (pFilter.Zip_Check)
+            {
+                query.AddClause(AddressesDataRow.ZipEntityColumn, cFilterType.getOpType(pFilter.Zip_Type), pFilter.Zip);
+            }
+            if (pFilter.Country_Check)
+            {
+                query.AddClause(AddressesDataRow.CountryEntityColumn, cFilterType.getOpType(pFilter.Country_Type), pFilter.Country);
+            }
             // ReplaceRange fills a new list, so callers never share a list with the persistence
             // manager.
             list.ReplaceRange(mPersMgr.GetEntities<Addresses>(query, cCompany.DefaultStrategy));

@@ -67,15 +67,17 @@ namespace TimeCard.Tests
         }
 
         [Fact]
-        public void FindAddresses_CurrentCompanyAndNoCompanyOnly()
+        public void FindAddresses_CurrentCompanyAndNoCompanyOnly_ByCheckedCriteria()
         {
             long own = TestDb.AddAddress("1 Main St", "78701", "US", 1);
             long shared = TestDb.AddAddress("2 Main St", "78701", "US", null);
             TestDb.AddAddress("3 Main St", "78701", "US", 2);
 
             EntityList<Addresses> found = cAddress.FindAddresses(new PersistenceManager(true), new cAddress.cAddressFilter());
+            cAddress.cAddressFilter filter = new cAddress.cAddressFilter { Address1 = "2", Address1_Check = true, City = "Aus", City_Check = true, Zip = "99999" };
 
             Assert.Equal(new[] { own, shared }, found.ConvertAll(a => a.AddressId).OrderBy(a => a));
+            Assert.Equal(new[] { shared }, cAddress.FindAddresses(new PersistenceManager(true), filter).ConvertAll(a => a.AddressId));
         }
 
         [Fact]
