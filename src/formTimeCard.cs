@@ -204,6 +204,7 @@ namespace TimeCard
                 }
                 catch(Exception ex) {
                     string message = ex.Message;
+                    cDebug.DefaultExceptionLogging(ex, "Error while restoring the validation cache", cDebug.LogSeverity.High);
                 }
 
                 cDebug.log_Connection("Checking Data Server Settings set in IdeaBladeConfig Instance.");
@@ -441,7 +442,7 @@ namespace TimeCard
                     catch (Exception ex)
                     {
                         string message = ex.Message;
-
+                        cDebug.log_True("Validating CompanyInfo on Data Server Failed. Exception: " + ex.Message);
                     }
                 }
                 if (cCompany.aCurrentCompany == null)
@@ -753,7 +754,7 @@ namespace TimeCard
                 }
             }
 
-            return !lblPasswordError.Visible && !lblEmployeeIdError.Visible && _signedInEmployee != null;
+            return !lblPasswordError.Visible && !lblEmployeeIdError.Visible && !cEmployee.isNullEntity(_signedInEmployee);
         }
 
         #endregion
@@ -790,7 +791,7 @@ namespace TimeCard
             {
                 _lastTimeClock.CheckOut = _signedInEmployee.LastCheckOut = System.DateTime.Now;
                 _signedInEmployee.IsClockedIn = false;
-                SaveResult sr = cPersMgr.SaveChanges_base(mPersMgr, _lastTimeClock);
+                SaveResult sr = cPersMgr.SaveChanges_base(mPersMgr, new Entity[] { _lastTimeClock, _signedInEmployee });
                 ResetState();
             }
         }
@@ -857,6 +858,7 @@ namespace TimeCard
 
             EntityList<Entity> eList = new EntityList<Entity>();
             eList.Add(tc);
+            eList.Add(_signedInEmployee);
 
             SaveResult sr = cPersMgr.SaveChanges_base(mPersMgr, eList);
 
