@@ -5,11 +5,6 @@ namespace TimeCard.Helper_Classes
 
     public class cPersMgr
     {
-        public static SaveResult SaveChanges_base(PersistenceManager mPersMgr, Entity pEntity)
-        {
-            return SaveChanges_base(mPersMgr, new Entity[] { pEntity });
-        }
-
         public static SaveResult SaveChanges_base(PersistenceManager mPersMgr, IEnumerable<Entity> pEntities)
         {
             return mPersMgr.SaveChanges(pEntities);
