@@ -58,9 +58,7 @@ namespace TimeCard.Helper_Classes
         /// </summary>
         private static string RpcCall(PersistenceManager mPersMgr, string script)
         {
-            string str;
-            str = (string) mPersMgr.InvokeServerMethod(new ServerRpcPersistenceDelegate(DB_Upgrade.UpdateSchema), new object[] { script });
-            return str;
+            return (string) mPersMgr.InvokeServerMethod(new ServerRpcPersistenceDelegate(DB_Upgrade.UpdateSchema), new object[] { script });
         }
 
         /// <summary>
@@ -70,8 +68,6 @@ namespace TimeCard.Helper_Classes
         /// </summary>
         public static void RunScripts(PersistenceManager mPersMgr)
         {
-            string str;
-            string str2;
             // Under a debugger, every change-script setting is reset to its default, so each
             // script with non-empty default text is attempted again on every debug start.
             if (System.Diagnostics.Debugger.IsAttached)
@@ -79,22 +75,22 @@ namespace TimeCard.Helper_Classes
                 Settings.ChangeScripts.Default.Reset();
             }
 
-            // str holds only the header. Comparing str2 with it afterwards shows whether any
+            // report starts as the header alone. Comparing the two afterwards shows whether any
             // script name was appended.
-            str = "The following change scripts were run on this database:";
-            str2 = str;
+            string header = "The following change scripts were run on this database:";
+            string report = header;
             // A setting is cleared only when isValidResponse accepts the result. A rejected result
             // leaves the setting pending for the next startup, but the name is still logged.
             if (Settings.ChangeScripts.Default.db2018_02_27_TaxCategory != "")
             {
                 try
                 {
-                    string str3 = RpcCall(mPersMgr, Settings.ChangeScripts.Default.db2018_02_27_TaxCategory);
-                    if (isValidResponse(str3))
+                    string result = RpcCall(mPersMgr, Settings.ChangeScripts.Default.db2018_02_27_TaxCategory);
+                    if (isValidResponse(result))
                     {
                         Settings.ChangeScripts.Default.db2018_02_27_TaxCategory = "";
                     }
-                    str2 = str2 + Environment.NewLine + "db2018_02_27_TaxCategory";
+                    report = report + Environment.NewLine + "db2018_02_27_TaxCategory";
                 }
                 catch (Exception ex)
                 {
@@ -107,12 +103,12 @@ namespace TimeCard.Helper_Classes
             {
                 try
                 {
-                    string str4 = RpcCall(mPersMgr, Settings.ChangeScripts.Default.db2018_02_27_TaxDepartment);
-                    if (isValidResponse(str4))
+                    string result = RpcCall(mPersMgr, Settings.ChangeScripts.Default.db2018_02_27_TaxDepartment);
+                    if (isValidResponse(result))
                     {
                         Settings.ChangeScripts.Default.db2018_02_27_TaxDepartment = "";
                     }
-                    str2 = str2 + Environment.NewLine + "db2018_02_27_TaxDepartment";
+                    report = report + Environment.NewLine + "db2018_02_27_TaxDepartment";
                 }
                 catch (Exception ex)
                 {
@@ -123,12 +119,12 @@ namespace TimeCard.Helper_Classes
             {
                 try
                 {
-                    string str5 = RpcCall(mPersMgr, Settings.ChangeScripts.Default.db2018_02_27_TaxGroupItems);
-                    if (isValidResponse(str5))
+                    string result = RpcCall(mPersMgr, Settings.ChangeScripts.Default.db2018_02_27_TaxGroupItems);
+                    if (isValidResponse(result))
                     {
                         Settings.ChangeScripts.Default.db2018_02_27_TaxGroupItems = "";
                     }
-                    str2 = str2 + Environment.NewLine + "db2018_02_27_TaxGroupItems";
+                    report = report + Environment.NewLine + "db2018_02_27_TaxGroupItems";
                 }
                 catch (Exception ex)
                 {
@@ -139,12 +135,12 @@ namespace TimeCard.Helper_Classes
             {
                 try
                 {
-                    string str6 = RpcCall(mPersMgr, Settings.ChangeScripts.Default.db2018_03_30_ReceiptHeader);
-                    if (isValidResponse(str6))
+                    string result = RpcCall(mPersMgr, Settings.ChangeScripts.Default.db2018_03_30_ReceiptHeader);
+                    if (isValidResponse(result))
                     {
                         Settings.ChangeScripts.Default.db2018_03_30_ReceiptHeader = "";
                     }
-                    str2 = str2 + Environment.NewLine + "db2018_03_30_ReceiptHeader";
+                    report = report + Environment.NewLine + "db2018_03_30_ReceiptHeader";
                 }
                 catch (Exception ex)
                 {
@@ -157,15 +153,15 @@ namespace TimeCard.Helper_Classes
                 {
                     // The drop script runs first so the view can be created again. Only the result
                     // of the create script decides whether the setting is cleared.
-                    string str7 = RpcCall(mPersMgr, Settings.ChangeScripts.Default.viewRcvd_drop);
-                    str7 = RpcCall(mPersMgr, Settings.ChangeScripts.Default.db2018_04_19_viewRcvd);
-                    if (isValidResponse(str7))
+                    RpcCall(mPersMgr, Settings.ChangeScripts.Default.viewRcvd_drop);
+                    string result = RpcCall(mPersMgr, Settings.ChangeScripts.Default.db2018_04_19_viewRcvd);
+                    if (isValidResponse(result))
                     {
                         Settings.ChangeScripts.Default.db2018_04_19_viewRcvd = "";
                     }
                     // The name is appended even when the result was rejected. The log can
                     // therefore list a script that stays pending and runs again next startup.
-                    str2 = str2 + Environment.NewLine + "db2018_04_19_viewRcvd";
+                    report = report + Environment.NewLine + "db2018_04_19_viewRcvd";
                 }
                 catch (Exception ex)
                 {
@@ -176,12 +172,12 @@ namespace TimeCard.Helper_Classes
             {
                 try
                 {
-                    string str8 = RpcCall(mPersMgr, Settings.ChangeScripts.Default.db2018_05_14_CompanyInfo);
-                    if (isValidResponse(str8))
+                    string result = RpcCall(mPersMgr, Settings.ChangeScripts.Default.db2018_05_14_CompanyInfo);
+                    if (isValidResponse(result))
                     {
                         Settings.ChangeScripts.Default.db2018_05_14_CompanyInfo = "";
                     }
-                    str2 = str2 + Environment.NewLine + "db2018_05_14_CompanyInfo";
+                    report = report + Environment.NewLine + "db2018_05_14_CompanyInfo";
                 }
                 catch (Exception ex)
                 {
@@ -192,12 +188,12 @@ namespace TimeCard.Helper_Classes
             {
                 try
                 {
-                    string str9 = RpcCall(mPersMgr, Settings.ChangeScripts.Default.db2018_05_31_Inventory);
-                    if (isValidResponse(str9))
+                    string result = RpcCall(mPersMgr, Settings.ChangeScripts.Default.db2018_05_31_Inventory);
+                    if (isValidResponse(result))
                     {
                         Settings.ChangeScripts.Default.db2018_05_31_Inventory = "";
                     }
-                    str2 = str2 + Environment.NewLine + "db2018_05_31_Inventory";
+                    report = report + Environment.NewLine + "db2018_05_31_Inventory";
                 }
                 catch (Exception ex)
                 {
@@ -208,12 +204,12 @@ namespace TimeCard.Helper_Classes
             {
                 try
                 {
-                    string str10 = RpcCall(mPersMgr, Settings.ChangeScripts.Default.db2018_07_16_viewInventory_1);
-                    if (isValidResponse(str10))
+                    string result = RpcCall(mPersMgr, Settings.ChangeScripts.Default.db2018_07_16_viewInventory_1);
+                    if (isValidResponse(result))
                     {
                         Settings.ChangeScripts.Default.db2018_07_16_viewInventory_1 = "";
                     }
-                    str2 = str2 + Environment.NewLine + "db2018_07_16_viewInventory_1";
+                    report = report + Environment.NewLine + "db2018_07_16_viewInventory_1";
                 }
                 catch (Exception ex)
                 {
@@ -224,12 +220,12 @@ namespace TimeCard.Helper_Classes
             {
                 try
                 {
-                    string str11 = RpcCall(mPersMgr, Settings.ChangeScripts.Default.db2018_08_22_InvWebField);
-                    if (isValidResponse(str11))
+                    string result = RpcCall(mPersMgr, Settings.ChangeScripts.Default.db2018_08_22_InvWebField);
+                    if (isValidResponse(result))
                     {
                         Settings.ChangeScripts.Default.db2018_08_22_InvWebField = "";
                     }
-                    str2 = str2 + Environment.NewLine + "db2018_08_22_InvWebField";
+                    report = report + Environment.NewLine + "db2018_08_22_InvWebField";
                 }
                 catch (Exception ex)
                 {
@@ -240,12 +236,12 @@ namespace TimeCard.Helper_Classes
             {
                 try
                 {
-                    string str12 = RpcCall(mPersMgr, Settings.ChangeScripts.Default.db2018_09_07_InvGroup);
-                    if (isValidResponse(str12))
+                    string result = RpcCall(mPersMgr, Settings.ChangeScripts.Default.db2018_09_07_InvGroup);
+                    if (isValidResponse(result))
                     {
                         Settings.ChangeScripts.Default.db2018_09_07_InvGroup = "";
                     }
-                    str2 = str2 + Environment.NewLine + "db2018_09_07_InvGroup";
+                    report = report + Environment.NewLine + "db2018_09_07_InvGroup";
                 }
                 catch (Exception ex)
                 {
@@ -256,12 +252,12 @@ namespace TimeCard.Helper_Classes
             {
                 try
                 {
-                    string str13 = RpcCall(mPersMgr, Settings.ChangeScripts.Default.db2018_09_11_CustEditAudit);
-                    if (isValidResponse(str13))
+                    string result = RpcCall(mPersMgr, Settings.ChangeScripts.Default.db2018_09_11_CustEditAudit);
+                    if (isValidResponse(result))
                     {
                         Settings.ChangeScripts.Default.db2018_09_11_CustEditAudit = "";
                     }
-                    str2 = str2 + Environment.NewLine + "db2018_09_11_CustEditAudit";
+                    report = report + Environment.NewLine + "db2018_09_11_CustEditAudit";
                 }
                 catch (Exception ex)
                 {
@@ -272,12 +268,12 @@ namespace TimeCard.Helper_Classes
             {
                 try
                 {
-                    string str14 = RpcCall(mPersMgr, Settings.ChangeScripts.Default.db2018_12_10_viewRcvd);
-                    if (isValidResponse(str14))
+                    string result = RpcCall(mPersMgr, Settings.ChangeScripts.Default.db2018_12_10_viewRcvd);
+                    if (isValidResponse(result))
                     {
                         Settings.ChangeScripts.Default.db2018_12_10_viewRcvd = "";
                     }
-                    str2 = str2 + Environment.NewLine + "db2018_12_10_viewRcvd";
+                    report = report + Environment.NewLine + "db2018_12_10_viewRcvd";
                 }
                 catch (Exception ex)
                 {
@@ -288,12 +284,12 @@ namespace TimeCard.Helper_Classes
             {
                 try
                 {
-                    string str15 = RpcCall(mPersMgr, Settings.ChangeScripts.Default.ModifyDateSvr_All);
-                    if (isValidResponse(str15))
+                    string result = RpcCall(mPersMgr, Settings.ChangeScripts.Default.ModifyDateSvr_All);
+                    if (isValidResponse(result))
                     {
                         Settings.ChangeScripts.Default.ModifyDateSvr_All = "";
                     }
-                    str2 = str2 + Environment.NewLine + "ModifyDateSvr_All";
+                    report = report + Environment.NewLine + "ModifyDateSvr_All";
                 }
                 catch (Exception ex)
                 {
@@ -304,12 +300,12 @@ namespace TimeCard.Helper_Classes
             {
                 try
                 {
-                    string str16 = RpcCall(mPersMgr, Settings.ChangeScripts.Default.db2019_01_03_InvWebField);
-                    if (isValidResponse(str16))
+                    string result = RpcCall(mPersMgr, Settings.ChangeScripts.Default.db2019_01_03_InvWebField);
+                    if (isValidResponse(result))
                     {
                         Settings.ChangeScripts.Default.db2019_01_03_InvWebField = "";
                     }
-                    str2 = str2 + Environment.NewLine + "db2019_01_03_InvWebField";
+                    report = report + Environment.NewLine + "db2019_01_03_InvWebField";
                 }
                 catch (Exception ex)
                 {
@@ -323,12 +319,12 @@ namespace TimeCard.Helper_Classes
             {
                 try
                 {
-                    string str17 = RpcCall(mPersMgr, Settings.ChangeScripts.Default.db2018_09_07_InvGroup);
-                    if (isValidResponse2(str17))
+                    string result = RpcCall(mPersMgr, Settings.ChangeScripts.Default.db2018_09_07_InvGroup);
+                    if (isValidResponse2(result))
                     {
                         Settings.ChangeScripts.Default.db2018_09_07_InvGroup = "";
                     }
-                    str2 = str2 + Environment.NewLine + "db2018_09_07_InvGroup";
+                    report = report + Environment.NewLine + "db2018_09_07_InvGroup";
                 }
                 catch (Exception ex)
                 {
@@ -339,12 +335,12 @@ namespace TimeCard.Helper_Classes
             {
                 try
                 {
-                    string str18 = RpcCall(mPersMgr, Settings.ChangeScripts.Default.db2019_01_10_InvStoreQuantity);
-                    if (isValidResponse(str18))
+                    string result = RpcCall(mPersMgr, Settings.ChangeScripts.Default.db2019_01_10_InvStoreQuantity);
+                    if (isValidResponse(result))
                     {
                         Settings.ChangeScripts.Default.db2019_01_10_InvStoreQuantity = "";
                     }
-                    str2 = str2 + Environment.NewLine + "db2019_01_10_InvStoreQuantity";
+                    report = report + Environment.NewLine + "db2019_01_10_InvStoreQuantity";
                 }
                 catch (Exception ex)
                 {
@@ -357,12 +353,12 @@ namespace TimeCard.Helper_Classes
             {
                 try
                 {
-                    string str19 = RpcCall(mPersMgr, Settings.ChangeScripts.Default.db2017_11_01_Customer);
-                    if (isValidResponse(str19))
+                    string result = RpcCall(mPersMgr, Settings.ChangeScripts.Default.db2017_11_01_Customer);
+                    if (isValidResponse(result))
                     {
                         Settings.ChangeScripts.Default.db2017_11_01_Customer = "";
                     }
-                    str2 = str2 + Environment.NewLine + "db2017_11_01_Customer";
+                    report = report + Environment.NewLine + "db2017_11_01_Customer";
                 }
                 catch (Exception ex)
                 {
@@ -373,12 +369,12 @@ namespace TimeCard.Helper_Classes
             {
                 try
                 {
-                    string str20 = RpcCall(mPersMgr, Settings.ChangeScripts.Default.db2019_02_08_Customer);
-                    if (isValidResponse(str20))
+                    string result = RpcCall(mPersMgr, Settings.ChangeScripts.Default.db2019_02_08_Customer);
+                    if (isValidResponse(result))
                     {
                         Settings.ChangeScripts.Default.db2019_02_08_Customer = "";
                     }
-                    str2 = str2 + Environment.NewLine + "db2019_02_08_Customer";
+                    report = report + Environment.NewLine + "db2019_02_08_Customer";
                 }
                 catch (Exception ex)
                 {
@@ -389,12 +385,12 @@ namespace TimeCard.Helper_Classes
             {
                 try
                 {
-                    string str21 = RpcCall(mPersMgr, Settings.ChangeScripts.Default.db2019_03_29_viewPO);
-                    if (isValidResponse(str21))
+                    string result = RpcCall(mPersMgr, Settings.ChangeScripts.Default.db2019_03_29_viewPO);
+                    if (isValidResponse(result))
                     {
                         Settings.ChangeScripts.Default.db2019_03_29_viewPO = "";
                     }
-                    str2 = str2 + Environment.NewLine + "db2019_03_29_viewPO";
+                    report = report + Environment.NewLine + "db2019_03_29_viewPO";
                 }
                 catch (Exception ex)
                 {
@@ -405,12 +401,12 @@ namespace TimeCard.Helper_Classes
             {
                 try
                 {
-                    string str22 = RpcCall(mPersMgr, Settings.ChangeScripts.Default.db2019_04_09_ScorecardData);
-                    if (isValidResponse(str22))
+                    string result = RpcCall(mPersMgr, Settings.ChangeScripts.Default.db2019_04_09_ScorecardData);
+                    if (isValidResponse(result))
                     {
                         Settings.ChangeScripts.Default.db2019_04_09_ScorecardData = "";
                     }
-                    str2 = str2 + Environment.NewLine + "db2019_04_09_ScorecardData";
+                    report = report + Environment.NewLine + "db2019_04_09_ScorecardData";
                 }
                 catch (Exception ex)
                 {
@@ -421,12 +417,12 @@ namespace TimeCard.Helper_Classes
             {
                 try
                 {
-                    string str23 = RpcCall(mPersMgr, Settings.ChangeScripts.Default.db2019_04_10_ScorecardData);
-                    if (isValidResponse(str23))
+                    string result = RpcCall(mPersMgr, Settings.ChangeScripts.Default.db2019_04_10_ScorecardData);
+                    if (isValidResponse(result))
                     {
                         Settings.ChangeScripts.Default.db2019_04_10_ScorecardData = "";
                     }
-                    str2 = str2 + Environment.NewLine + "db2019_04_10_ScorecardData";
+                    report = report + Environment.NewLine + "db2019_04_10_ScorecardData";
                 }
                 catch (Exception ex)
                 {
@@ -437,12 +433,12 @@ namespace TimeCard.Helper_Classes
             {
                 try
                 {
-                    string str24 = RpcCall(mPersMgr, Settings.ChangeScripts.Default.LocalDataCopy);
-                    if (isValidResponse(str24))
+                    string result = RpcCall(mPersMgr, Settings.ChangeScripts.Default.LocalDataCopy);
+                    if (isValidResponse(result))
                     {
                         Settings.ChangeScripts.Default.LocalDataCopy = "";
                     }
-                    str2 = str2 + Environment.NewLine + "LocalDataCopy";
+                    report = report + Environment.NewLine + "LocalDataCopy";
                 }
                 catch (Exception ex)
                 {
@@ -455,12 +451,12 @@ namespace TimeCard.Helper_Classes
             {
                 try
                 {
-                    string str25 = RpcCall(mPersMgr, Settings.ChangeScripts.Default.db2019_06_13_Inventory);
-                    if (isValidResponse(str25))
+                    string result = RpcCall(mPersMgr, Settings.ChangeScripts.Default.db2019_06_13_Inventory);
+                    if (isValidResponse(result))
                     {
                         Settings.ChangeScripts.Default.db2019_06_13_Inventory = "";
                     }
-                    str2 = str2 + Environment.NewLine + "db2019_06_13_Inventory";
+                    report = report + Environment.NewLine + "db2019_06_13_Inventory";
                 }
                 catch (Exception ex)
                 {
@@ -471,12 +467,12 @@ namespace TimeCard.Helper_Classes
             {
                 try
                 {
-                    string str26 = RpcCall(mPersMgr, Settings.ChangeScripts.Default.db2019_06_17_Inventory);
-                    if (isValidResponse(str26))
+                    string result = RpcCall(mPersMgr, Settings.ChangeScripts.Default.db2019_06_17_Inventory);
+                    if (isValidResponse(result))
                     {
                         Settings.ChangeScripts.Default.db2019_06_17_Inventory = "";
                     }
-                    str2 = str2 + Environment.NewLine + "db2019_06_17_Inventory";
+                    report = report + Environment.NewLine + "db2019_06_17_Inventory";
                 }
                 catch (Exception ex)
                 {
@@ -487,12 +483,12 @@ namespace TimeCard.Helper_Classes
             {
                 try
                 {
-                    string str27 = RpcCall(mPersMgr, Settings.ChangeScripts.Default.db2019_07_15_Inventory);
-                    if (isValidResponse(str27))
+                    string result = RpcCall(mPersMgr, Settings.ChangeScripts.Default.db2019_07_15_Inventory);
+                    if (isValidResponse(result))
                     {
                         Settings.ChangeScripts.Default.db2019_07_15_Inventory = "";
                     }
-                    str2 = str2 + Environment.NewLine + "db2019_07_15_Inventory";
+                    report = report + Environment.NewLine + "db2019_07_15_Inventory";
                 }
                 catch (Exception ex)
                 {
@@ -503,12 +499,12 @@ namespace TimeCard.Helper_Classes
             {
                 try
                 {
-                    string str28 = RpcCall(mPersMgr, Settings.ChangeScripts.Default.db2019_07_23_InvWebMapping);
-                    if (isValidResponse(str28))
+                    string result = RpcCall(mPersMgr, Settings.ChangeScripts.Default.db2019_07_23_InvWebMapping);
+                    if (isValidResponse(result))
                     {
                         Settings.ChangeScripts.Default.db2019_07_23_InvWebMapping = "";
                     }
-                    str2 = str2 + Environment.NewLine + "db2019_07_23_InvWebMapping";
+                    report = report + Environment.NewLine + "db2019_07_23_InvWebMapping";
                 }
                 catch (Exception ex)
                 {
@@ -519,12 +515,12 @@ namespace TimeCard.Helper_Classes
             {
                 try
                 {
-                    string str29 = RpcCall(mPersMgr, Settings.ChangeScripts.Default.db2019_07_23_InvWebMapping2);
-                    if (isValidResponse(str29))
+                    string result = RpcCall(mPersMgr, Settings.ChangeScripts.Default.db2019_07_23_InvWebMapping2);
+                    if (isValidResponse(result))
                     {
                         Settings.ChangeScripts.Default.db2019_07_23_InvWebMapping2 = "";
                     }
-                    str2 = str2 + Environment.NewLine + "db2019_07_23_InvWebMapping2";
+                    report = report + Environment.NewLine + "db2019_07_23_InvWebMapping2";
                 }
                 catch (Exception ex)
                 {
@@ -534,10 +530,10 @@ namespace TimeCard.Helper_Classes
             // Settings are saved and the run is logged only when at least one script name was
             // appended. A clear always comes with an append, so no cleared setting goes unsaved. A
             // debugger Reset with nothing run is not saved.
-            if (str2 != str)
+            if (report != header)
             {
                 Settings.ChangeScripts.Default.Save();
-                cDebug.log_True(str2);
+                cDebug.log_True(report);
             }
         }
     }
