@@ -23,7 +23,7 @@ namespace TimeCard.Helper_Classes
             string str = "";
             try
             {
-                str = ((pAddress.City.Trim() + ", " + pAddress.State.Trim()) + " ") + pAddress.Zip.Trim();
+                str = pAddress.City.Trim() + ", " + pAddress.State.Trim() + " " + pAddress.Zip.Trim();
                 return str;
             }
             catch (Exception)
@@ -43,7 +43,7 @@ namespace TimeCard.Helper_Classes
 
         public static string CityStateZip(Vendor pVendor)
         {
-            return CityStateZip(((VendorDataRow) pVendor).Addresses);
+            return CityStateZip(pVendor.Addresses);
         }
 
         public static string CityStateZip(InvGroup pItem)
@@ -58,14 +58,14 @@ namespace TimeCard.Helper_Classes
         public static string getAddressInfo(Addresses pItem)
         {
             string str = "";
-            str = str + ((AddressesDataRow) pItem).Address1;
+            str = str + pItem.Address1;
             try
             {
                 // The non-short-circuit & evaluates both comparisons. Comparing a null Address2
                 // with "" does not throw, so a null value is simply skipped.
-                if ((((AddressesDataRow) pItem).Address2 != null) & (((AddressesDataRow) pItem).Address2 != ""))
+                if ((pItem.Address2 != null) & (pItem.Address2 != ""))
                 {
-                    str = str + Environment.NewLine + ((AddressesDataRow) pItem).Address2;
+                    str = str + Environment.NewLine + pItem.Address2;
                 }
             }
             catch (Exception)
@@ -73,7 +73,7 @@ namespace TimeCard.Helper_Classes
             }
             // The last line comes from the entity's own CityStateZip property, not from the static
             // helper in this class.
-            return (str + Environment.NewLine + pItem.CityStateZip);
+            return str + Environment.NewLine + pItem.CityStateZip;
         }
 
         /// <summary>
@@ -146,12 +146,12 @@ namespace TimeCard.Helper_Classes
         public static ArrayList FindAddressIds(cAddressFilter pFilter)
         {
             EntityList<Addresses> list = new EntityList<Addresses>();
-            ArrayList list2 = new ArrayList();
+            ArrayList ids = new ArrayList();
             foreach (Addresses addresses in list)
             {
-                list2.Add(((AddressesDataRow) addresses).AddressId);
+                ids.Add(addresses.AddressId);
             }
-            return list2;
+            return ids;
         }
 
         /// <summary>
@@ -261,7 +261,6 @@ namespace TimeCard.Helper_Classes
             /// </summary>
             public static EntityQueryOp getOpType(string typeString)
             {
-                EntityQueryOp eQ = EntityQueryOp.EQ;
                 switch (typeString)
                 {
                     case "Exact":
@@ -288,7 +287,7 @@ namespace TimeCard.Helper_Classes
                     case "Between":
                         return EntityQueryOp.Between;
                 }
-                return eQ;
+                return EntityQueryOp.EQ;
             }
         }
     }
