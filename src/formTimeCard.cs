@@ -69,8 +69,6 @@ namespace TimeCard
         /// </summary>
         void InitializePersistanceManager()
         {
-            DateTime preMethod = System.DateTime.Now;
-
             IdeaBladeConfig config =  IdeaBladeConfig.Instance;
             cDebug.log_Connection("Remote Base URL (Before PM Create): " + config.Remoting.RemoteBaseUrl);
 
@@ -260,11 +258,8 @@ namespace TimeCard
 
         private void ValidateDataServerInfo()
         {
-            DateTime preMethod = DateTime.Now;
-            DateTime currentTime = DateTime.Now;
             cChangeScript.RunScripts(mPersMgr);
 
-            currentTime = DateTime.Now;
             // VALIDATION: CompanyInfo
             if (vCompanyInfo?.Count > 0)
             {
@@ -274,7 +269,6 @@ namespace TimeCard
 
                 if (mCompanyList.Count > 0)
                 {
-                    CompanyInfo vCompany = vCompanyInfo[0];
                     CompanyInfo currentCompany = mCompanyList[0];
                     ConfirmCompanyInfoData(currentCompany);
                 }
@@ -284,11 +278,10 @@ namespace TimeCard
                     mCompanyList.Add(newCompany);
                     try
                     {
-                        SaveResult sr = mPersMgr.SaveChanges(mCompanyList);
+                        mPersMgr.SaveChanges(mCompanyList);
                     }
                     catch (Exception ex)
                     {
-                        string message = ex.Message;
                         cDebug.log_True("Validating CompanyInfo on Data Server Failed. Exception: " + ex.Message);
                     }
                 }
@@ -316,7 +309,6 @@ namespace TimeCard
                 current_wkst.ReplaceRange(mPersMgr.GetEntities<CompanyAddress>(query));
                 if (current_wkst.Count > 0)
                 {
-                    CompanyAddress vWkst_Row = vWkst[0];
                     CompanyAddress current_wkst_Row = current_wkst[0];
                     ConfirmWkstData(current_wkst_Row);
                 }
@@ -343,7 +335,7 @@ namespace TimeCard
                         }
                         
                         current_wkst[0].AddressId = vAddressId;
-                        SaveResult sr = mPersMgr.SaveChanges(current_wkst);
+                        mPersMgr.SaveChanges(current_wkst);
                     }
                     catch (Exception ex)
                     {
@@ -437,11 +429,10 @@ namespace TimeCard
                     eList.Add(pCompany);
                     try
                     {
-                        SaveResult sr = cPersMgr.SaveChanges_base(mPersMgr, eList);
+                        cPersMgr.SaveChanges_base(mPersMgr, eList);
                     }
                     catch (Exception ex)
                     {
-                        string message = ex.Message;
                         cDebug.log_True("Validating CompanyInfo on Data Server Failed. Exception: " + ex.Message);
                     }
                 }
@@ -459,7 +450,6 @@ namespace TimeCard
 
         private void ConfirmWkstData(CompanyAddress pWkst)
         {
-            DateTime preMethod = System.DateTime.Now;
             if (vWkst.Count > 0)
             {
                 bool blnChanged = false;
@@ -533,7 +523,7 @@ namespace TimeCard
                     eList.Add(pWkst);
                     try
                     {
-                        SaveResult sr = mPersMgr.SaveChanges(eList);
+                        mPersMgr.SaveChanges(eList);
                     }
                     catch (Exception ex)
                     {
@@ -791,7 +781,7 @@ namespace TimeCard
             {
                 _lastTimeClock.CheckOut = _signedInEmployee.LastCheckOut = System.DateTime.Now;
                 _signedInEmployee.IsClockedIn = false;
-                SaveResult sr = cPersMgr.SaveChanges_base(mPersMgr, new Entity[] { _lastTimeClock, _signedInEmployee });
+                cPersMgr.SaveChanges_base(mPersMgr, new Entity[] { _lastTimeClock, _signedInEmployee });
                 ResetState();
             }
         }
