@@ -110,7 +110,7 @@ namespace TimeCard.Helper_Classes
             // Together with the next clause and the Or operator, this selects rows for the current
             // company plus rows with no company code.
             query.AddClause(AddressesDataRow.CompanyCodeEntityColumn, EntityQueryOp.EQ, cCompany.CompanyCode);
-            query.AddClause(AddressesDataRow.CompanyCodeEntityColumn, EntityQueryOp.EQ, (object[]) null);
+            query.AddClause(AddressesDataRow.CompanyCodeEntityColumn, EntityQueryOp.EQ, null);
             query.AddOperator(EntityBooleanOp.Or);
             // Each checked criterion must hold too, matched as its type label says.
             if (pFilter.Address1_Check)
